@@ -47,7 +47,7 @@ public class Scene
         for (int l = 1; l <= 10; l++)
         {
             Levels[l - 1] = Make("Level" + l);
-            int movers = l <= 3 || l == 7 ? 3 : 4;
+            int movers = Movers(l);
             for (int c = 0; c < 2 * movers + 3; c++)
             {
                 var child = Make($"Level{l}_{c}", parent: Levels[l - 1], active: c <= movers + 1);
@@ -80,6 +80,11 @@ public class Scene
         Host.Frame(0);
     }
 
+    /// <summary>Levels 1 to 3 and 7 carry three passengers, the others four.</summary>
+    public static int Movers(int level) => level <= 3 || level == 7 ? 3 : 4;
+
+    static bool Number(string text, out float value) => float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+
     static GameObject Make(string name, string tag = "Untagged", GameObject parent = null, bool active = true)
     {
         var o = new GameObject(name) { tag = tag };
@@ -96,14 +101,13 @@ public class Scene
         var joystick = found?.GetComponent<EasyJoystick>();
         switch ((w.FirstOrDefault(), w.Length))
         {
-            case ("enter", 2) when found?.GetComponent<Collider>() != null:
-                Bus.SendMessage("OnTriggerEnter", found.GetComponent<Collider>());
+            case ("enter", 2) when found?.GetComponent<Collider>() is Collider trigger:
+                Bus.SendMessage("OnTriggerEnter", trigger);
                 break;
-            case ("wait", 2) when float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds):
+            case ("wait", 2) when Number(w[1], out var seconds):
                 for (; seconds > 0; seconds -= 1) Host.Frame(Math.Min(seconds, 1));
                 break;
-            case ("move", 4) when joystick != null && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var x)
-                && float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out var y):
+            case ("move", 4) when joystick != null && Number(w[2], out var x) && Number(w[3], out var y):
                 joystick.Move(new Vector2(x, y));
                 break;
             case ("release", 2) when joystick != null:

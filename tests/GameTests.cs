@@ -7,8 +7,6 @@ using Xunit;
 /// <summary>Plays the game's scripts in the scene the example start builds, one job a test.</summary>
 public class GameTests
 {
-    static int Movers(int level) => level <= 3 || level == 7 ? 3 : 4;
-
     static string[] Names(int level, int first, int count) => Enumerable.Range(first, count).Select(i => $"Level{level}_{i}").ToArray();
 
     static string[] Children(Func<GameObject, bool> test, params GameObject[] parents) =>
@@ -50,7 +48,7 @@ public class GameTests
         AssertParkedAt(scene, parking);
         Assert.False(parking.activeSelf);
         Assert.False(parking.transform.parent.gameObject.GetComponent<MapMarker>().isActive);
-        Assert.Equal(Names(level, 1, Movers(level)), Children(Walking, scene.Levels));
+        Assert.Equal(Names(level, 1, Scene.Movers(level)), Children(Walking, scene.Levels));
     }
 
     [Theory, InlineData(1), InlineData(2), InlineData(3), InlineData(4), InlineData(5), InlineData(6), InlineData(7), InlineData(8), InlineData(9), InlineData(10)]
@@ -64,7 +62,7 @@ public class GameTests
         scene.Command("wait 0.5");
         Assert.False(scene.Bus.GetComponent<Rigidbody>().isKinematic);
         AssertCamera(scene, 13.4f, -0.5f, 24.6f, 0.0f);
-        Assert.Equal(Names(level, Movers(level) + 2, 1), Children(Shown, scene.Levels).Except(shown));
+        Assert.Equal(Names(level, Scene.Movers(level) + 2, 1), Children(Shown, scene.Levels).Except(shown));
         Assert.Equal(new[] { "InBus" + (level - 1), "InRobot" + (level - 1) }, Children(Shown, scene.InBus, scene.InRobot));
         Assert.Contains("drop", scene.InsText.text);
         scene.Command("wait 7");
@@ -78,8 +76,8 @@ public class GameTests
         var shown = Children(Shown, scene.Levels);
         var parking = GameObject.Find("Parking2");
         scene.Command("enter Parking2");
-        Assert.Equal(Names(level, Movers(level) + 3, Movers(level)), Children(Shown, scene.Levels).Except(shown));
-        Assert.Equal(10 + Movers(level), PlayerPrefs.GetInt("Passengers"));
+        Assert.Equal(Names(level, Scene.Movers(level) + 3, Scene.Movers(level)), Children(Shown, scene.Levels).Except(shown));
+        Assert.Equal(10 + Scene.Movers(level), PlayerPrefs.GetInt("Passengers"));
         AssertParkedAt(scene, parking);
         Assert.False(parking.transform.parent.gameObject.activeSelf);
         Assert.Equal("Good Job Driver !", scene.InsText.text);
