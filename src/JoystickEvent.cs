@@ -71,9 +71,9 @@ public class JoystickEvent : MonoBehaviour
         if (move.joystickName == "Move_Turn_JoyStick")
         {
 
-            // Only the vertical axis sets the gait and its sign is ignored, so y = 0.3 or -0.3
-            // walks and y = 0.7 or -0.7 runs.
-            if ((Mathf.Abs(move.joystickAxis.y)>0) && (Mathf.Abs(move.joystickAxis.y) < 0.5) && (PlayerRobotController.isWater == false))
+            // Only the vertical axis sets the gait and its sign is ignored, so y = 0 (a pure turn),
+            // 0.3 or -0.3 walks and y = 0.7 or -0.7 runs.
+            if ((Mathf.Abs(move.joystickAxis.y)>=0) && (Mathf.Abs(move.joystickAxis.y) < 0.5) && (PlayerRobotController.isWater == false))
             {
                 Robot.GetComponent<Animator>().Play("walk");
             }

@@ -107,6 +107,7 @@ public class GameTests
         Play("hit Ground");
         Assert.Equal("walk", Play("move Move_Turn_JoyStick 0 -0.3"));
         Assert.Equal("run", Play("move Move_Turn_JoyStick 0 0.5"));
+        Assert.Equal("walk", Play("move Move_Turn_JoyStick 1 0"));
         Assert.Equal("idle", Play("release Move_Turn_JoyStick"));
         Play("hit Water");
         Assert.Equal("Swim", Play("move Move_Turn_JoyStick 0 0.3"));
