@@ -73,7 +73,7 @@ public class JoystickEvent : MonoBehaviour
 
             // Only the vertical axis sets the gait and its sign is ignored, so y = 0 (a pure turn),
             // 0.3 or -0.3 walks and y = 0.7 or -0.7 runs.
-            if ((Mathf.Abs(move.joystickAxis.y)>=0) && (Mathf.Abs(move.joystickAxis.y) < 0.5) && (PlayerRobotController.isWater == false))
+            if ((Mathf.Abs(move.joystickAxis.y) < 0.5) && (PlayerRobotController.isWater == false))
             {
                 Robot.GetComponent<Animator>().Play("walk");
             }
